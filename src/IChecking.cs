@@ -403,7 +403,7 @@ namespace ICore
                 v1 = v3 = (index + slen);
                 if (v3 > str.Length)
                 {
-                    v3 = str.Length;
+                    v1 = v3 = str.Length;
                 }
                 tmp = tmp + " ... " + str.Substring(v2, v3 - v2);
                 i++;
