@@ -168,7 +168,7 @@ namespace ICore
             }
 
             s = s.Trim();
-            return s.Replace("'", "&#39").Replace("\"", "&#34");
+            return s.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("'", "&#39").Replace("\"", "&#34");
         }
 
 
@@ -248,7 +248,7 @@ namespace ICore
             {
                 return string.Empty;
             }
-            return Regex.Replace(str, @"<script.+?/script>", string.Empty, RegexOptions.IgnoreCase);
+            return Regex.Replace(str, @"<script.+?/script>", string.Empty, RegexOptions.IgnoreCase | RegexOptions.Singleline);
         }
 
         /// <summary>
@@ -330,7 +330,7 @@ namespace ICore
             len *= 2;
             if (StrLength(str) < len)
             {
-                return "<font title=\"" + str + "\">" + str + "</font>";
+                return "<font title=\"" + HttpUtility.HtmlAttributeEncode(str) + "\">" + HttpUtility.HtmlEncode(str) + "</font>";
             }
 
             int num = 1;
@@ -345,7 +345,7 @@ namespace ICore
                 }
             }
 
-            return "<font title=\"" + str + "\">" + txt + "</font>";
+            return "<font title=\"" + HttpUtility.HtmlAttributeEncode(str) + "\">" + HttpUtility.HtmlEncode(txt) + "</font>";
         }
 
         /// <summary>
@@ -435,8 +435,8 @@ namespace ICore
         /// <returns></returns>
         public static string StrToA(string str)
         {
-            Regex objReg = new Regex(@"(?<href>http[^( |　)]+)", RegexOptions.IgnoreCase);
-            Regex objReg2 = new Regex(@"(?<href>www.[^( |　)]+)", RegexOptions.IgnoreCase);
+            Regex objReg = new Regex(@"(?<href>http[^( |　)""]+)", RegexOptions.IgnoreCase);
+            Regex objReg2 = new Regex(@"(?<href>www.[^( |　)""]+)", RegexOptions.IgnoreCase);
             string strResult;
 
             if (objReg.IsMatch(str))

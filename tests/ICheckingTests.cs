@@ -43,7 +43,9 @@ namespace ICore.Tests
             Assert.Equal("abc", IChecking.StrToEmpty(" abcdef ", 3));
             Assert.Equal("", IChecking.StrToEmpty(null));
             Assert.Equal("a&#39b&#34c", IChecking.StrToHtml(" a'b\"c "));
+            Assert.Equal("&lt;b&gt;a&amp;b&lt;/b&gt;", IChecking.StrToHtml("<b>a&b</b>"));
             Assert.Equal("ab", IChecking.StrFilterScript("a<SCRIPT>alert(1)</script>b"));
+            Assert.Equal("ab", IChecking.StrFilterScript("a<script>\nalert(1)\n</script>b"));
             Assert.Equal("", IChecking.StrFilterScript(null));
         }
 
@@ -84,6 +86,8 @@ namespace ICore.Tests
             Assert.Equal(0, IChecking.StrLength(null));
             Assert.Equal("<font title=\"北京\">北京</font>", IChecking.StrTitle("北京", 3));
             Assert.Equal("<font title=\"北京欢迎你们大家\">北京欢</font>", IChecking.StrTitle("北京欢迎你们大家", 3));
+            Assert.Equal("<font title=\"&quot;A&amp;B&quot;\">&quot;A&amp;B&quot;</font>", IChecking.StrTitle("\"A&B\"", 3));
+            Assert.Equal("<font title=\"&lt;b>北京欢迎你们&lt;/b>\">&lt;b&gt;北</font>", IChecking.StrTitle("<b>北京欢迎你们</b>", 3));
             Assert.Equal("hel", IChecking.StrGetLeft("hello world", 3));
             Assert.Equal("a b c", IChecking.StrSingleEmpty("a   b　　c"));
             Assert.Equal("192.168.1.*", IChecking.StrToIp("192.168.1.20"));
@@ -117,6 +121,8 @@ namespace ICore.Tests
             Assert.Equal("see <a href=\"http://a.com/x\" target='_blank'>http://a.com/x</a> now", IChecking.StrToA("see http://a.com/x now"));
             Assert.Equal("go <a href=\"http://www.a.com\" target='_blank'>www.a.com</a> now", IChecking.StrToA("go www.a.com now"));
             Assert.Equal("go www.a.com now", IChecking.StrTokey("go www.a.com now"));
+            Assert.Equal("say \"<a href=\"http://a.com/x\" target='_blank'>http://a.com/x</a>\" now", IChecking.StrToA("say \"http://a.com/x\" now"));
+            Assert.Equal("say \"<a href=\"http://www.a.com\" target='_blank'>www.a.com</a>\" now", IChecking.StrToA("say \"www.a.com\" now"));
         }
     }
 }
