@@ -377,55 +377,54 @@ namespace ICore
                 return str;
             }
 
-            string tmp = string.Empty;
-            int slen = len / keys.Length / 2;
+            string result = string.Empty;
+            int sideLength = len / keys.Length / 2;
             int index = 0;
-            int v2 = 0;
-            int v3 = 0;
-            int v1 = 0;
+            int start = 0;
+            int end = 0;
             int i = 1;
-            while (i < slen)
+            while (i < sideLength)
             {
                 index = str.IndexOf("<font color='#FF0000'>", index + 1);
                 if (!(index > 0))
                 {
                     break;
                 }
-                v2 = index - slen;
-                if (v2 < 0)
+                start = index - sideLength;
+                if (start < 0)
                 {
-                    v2 = 0;
+                    start = 0;
                 }
-                if (v2 < v1)
+                if (start < end)
                 {
-                    v2 = v1;
+                    start = end;
                 }
-                v1 = v3 = (index + slen);
-                if (v3 > str.Length)
+                end = index + sideLength;
+                if (end > str.Length)
                 {
-                    v1 = v3 = str.Length;
+                    end = str.Length;
                 }
-                tmp = tmp + " ... " + str.Substring(v2, v3 - v2);
+                result = result + " ... " + str.Substring(start, end - start);
                 i++;
             }
-            if (v3 < str.Length)
+            if (end < str.Length)
             {
-                if (tmp.Length < len)
+                if (result.Length < len)
                 {
-                    v2 = len - tmp.Length;
-                    if ((v2 + v3) <= str.Length)
+                    int rest = len - result.Length;
+                    if ((rest + end) <= str.Length)
                     {
-                        tmp = tmp + str.Substring(v3, v2) + " ...";
+                        result = result + str.Substring(end, rest) + " ...";
                     }
                     else
                     {
-                        tmp = tmp + str.Substring(v3);
+                        result = result + str.Substring(end);
                     }                   
                 }
                 else
-                { tmp += " ..."; }
+                { result += " ..."; }
             }
-            return tmp;
+            return result;
         }
 
         /// <summary>
