@@ -65,36 +65,36 @@ namespace ICore
 
             Encoding urlEncoding = HttpContext.Current.Request.ContentEncoding;
             string path = HttpContext.Current.Request.FilePath + "?";
-            string strA = "";
-            foreach (string str in HttpContext.Current.Request.QueryString)
+            string separator = "";
+            foreach (string key in HttpContext.Current.Request.QueryString)
             {
-                if (str == "pn")
+                if (key == "pn")
                 {
                     continue;
                 }
-                path += strA + HttpUtility.UrlEncode(str, urlEncoding) + "=" + HttpUtility.UrlEncode(HttpContext.Current.Request.QueryString[str], urlEncoding);
-                if (strA == "")
+                path += separator + HttpUtility.UrlEncode(key, urlEncoding) + "=" + HttpUtility.UrlEncode(HttpContext.Current.Request.QueryString[key], urlEncoding);
+                if (separator == "")
                 {
-                    strA = "&";
+                    separator = "&";
                 }
             }
 
-            path += strA;
+            path += separator;
             path = HttpUtility.HtmlAttributeEncode(path);
             StringBuilder sb = new StringBuilder();
-            int index2 = PageNumber - 5;
-            int num3 = PageNumber + 5;
-            if (index2 < 1)
+            int firstPage = PageNumber - 5;
+            int lastPage = PageNumber + 5;
+            if (firstPage < 1)
             {
-                index2 = 1;
+                firstPage = 1;
             }
             if (PageNumber < 7)
             {
-                num3 = 10;
+                lastPage = 10;
             }
-            if (num3 > PageCount)
+            if (lastPage > PageCount)
             {
-                num3 = PageCount;
+                lastPage = PageCount;
             }
 
             if (PageNumber > 1)
@@ -103,7 +103,7 @@ namespace ICore
                 sb.Append("<td class=\"b\"><a href=\"" + path + "pn=" + (PageNumber - 1).ToString()
                         + "\"><span class=\"csb ch\" style=\"background-position:0 0;margin-left:auto;width:44px\"></span><div style=\"margin-right:8px\"><b>上一页</b></div></a></td>");
             }
-            for (int i = index2; i <= num3; i++)
+            for (int i = firstPage; i <= lastPage; i++)
             {
                 if (i == PageNumber)
                 {
