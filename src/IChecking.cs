@@ -4,8 +4,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Security;
-using System.Web.UI;
-using System.Security.Cryptography;
 
 namespace ICore
 {
@@ -333,13 +331,11 @@ namespace ICore
                 return "<font title=\"" + HttpUtility.HtmlAttributeEncode(str) + "\">" + HttpUtility.HtmlEncode(str) + "</font>";
             }
 
-            int num = 1;
             string txt = string.Empty;
             foreach (char ch in str.ToCharArray(0, Math.Min(len, str.Length)))
             {
                 txt += ch.ToString();
-                num = StrLength(txt);
-                if ((num + 2) > len)
+                if ((StrLength(txt) + 2) > len)
                 {
                     break;
                 }
